@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ColliderForGameOver : MonoBehaviour {
+	public ColliderForGameOver() {
+		
+	}
+
+	/// <summary>
+	/// Unity calls this only when one of the two colliders is a trigger.
+	/// </summary>
+	void OnTriggerEnter(Collider other) {
+		// Tag match is exact and case-sensitive.
+		if(other.tag.Equals("Ground")) {
+		}
+	}
+}
