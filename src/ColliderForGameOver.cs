@@ -11,6 +11,7 @@ public class ColliderForGameOver : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		// Tag match is exact and case-sensitive.
 		if(other.tag.Equals("Ground")) {
+			FindObjectOfType<GameplayScript> ().ShowGameOver ();
 		}
 	}
 }

@@ -7,7 +7,7 @@ public class GameEnd : MonoBehaviour {
 		// here.
 		print (other.gameObject.transform.parent.name);
 		if (other.GetComponentInChildren<Collider> ().tag.Equals ("Player")) {
-			
+			FindObjectOfType<GameplayScript> ().ShowGameOver ();
 		}
 	}
 }

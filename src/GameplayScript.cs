@@ -89,6 +89,7 @@ public class GameplayScript : MonoBehaviour
 
     public void ShowGameButtons()
     {
+        isGameStarted = true;
         foreach (GameObject button in GameButtons)
         {
             button.SetActive(true);

@@ -312,7 +312,7 @@ public		Text usercash;
         int cash = PlayerPrefs.GetInt("UserCash");
         cash -= busPrices[minbuttonNum+1-2];
         PlayerPrefs.SetInt("UserCash", cash);
-        BusPriceText.text = "" + cash;
+        usercash.text = " " + cash;
         selectButton.SetActive(true);
         ownedImage.SetActive(true);
     }

@@ -33,6 +33,11 @@ public class GameTests
         return GameObject.Find(name).GetComponent<Text>().text;
     }
 
+    static CarController Bus()
+    {
+        return GameObject.Find("Bus").GetComponent<CarController>();
+    }
+
     [Fact]
     public void MainMenuExitDialogAndPlay()
     {
@@ -116,6 +121,7 @@ public class GameTests
         Run("click Garage YesButtonClickedBuyDialog");
         Assert.Equal(1, PlayerPrefs.GetInt("Bus2Status"));
         Assert.Equal(0, PlayerPrefs.GetInt("UserCash"));
+        Assert.Equal(" 0", Text("usercash"));
         Assert.True(Shown("selectButton") && !Shown("BuyDialog"));
     }
 
@@ -210,5 +216,135 @@ public class GameTests
         Player.Start("LevelSelection");
         Assert.Equal("Level1", Engine.scene);
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
+    }
+
+    [Fact]
+    public void ALevelPlacesTheTerrainLightsTheFirstCheckpointAndTimesThePlay()
+    {
+        Player.Start("Level1");
+        Assert.True(Shown("GameTerrain(Clone)") && Shown("CheckPoint1") && !Shown("CheckPoint2") && !Shown("CheckPoint3"));
+        Assert.False(Shown("PauseButton"));
+        Run("click Gameplay ShowGameButtons", "frames 74");
+        Assert.True(Shown("PauseButton") && Shown("DriveButtons"));
+        Assert.Equal("00:01:500", Text("TimeText"));
+        Run("click Gameplay PauseButtonClicked", "frames 10");
+        Assert.True(Shown("PauseDialog"));
+        Assert.Equal("00:01:500", Text("TimeText"));
+    }
+
+    [Fact]
+    public void FinishingTheNewestLevelUnlocksTheNextPaysAndStopsTheBus()
+    {
+        PlayerPrefs.SetInt("UserCash", 500);
+        Player.Start("Level1");
+        Run("click Gameplay ShowGameButtons", "touch Finish BusCollider");
+        Assert.Contains("Sound played: LevelCompleteSound", output.ToString());
+        Assert.True(Shown("GameCompleteDialog") && !Shown("PauseButton"));
+        Assert.Equal(2, PlayerPrefs.GetInt("totalLevels"));
+        Assert.Equal(1500, PlayerPrefs.GetInt("UserCash"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ACU"));
+        Run("click Controls setRaceValue 1", "frames 10");
+        Assert.Equal("0", Text("Speed"));
+    }
+
+    [Fact]
+    public void FinishingAnOlderLevelUnlocksNothing()
+    {
+        PlayerPrefs.SetInt("totalLevels", 3);
+        Player.Start("Level1");
+        Run("touch Finish BusCollider");
+        Assert.Equal(3, PlayerPrefs.GetInt("totalLevels"));
+        Assert.Equal(1000, PlayerPrefs.GetInt("UserCash"));
+    }
+
+    [Fact]
+    public void TheRoofOnTheGroundFailsTheLevel()
+    {
+        Player.Start("Level1");
+        Run("click Gameplay ShowGameButtons", "touch Roof Finish");
+        Assert.False(Shown("GameFailDialog"));
+        Run("touch Roof Ground");
+        Assert.Contains("Sound played: LevelFailSound", output.ToString());
+        Assert.True(Shown("GameFailDialog") && !Shown("PauseButton"));
+    }
+
+    [Fact]
+    public void OnlyThePlayerEnteringTheEndZoneFailsTheLevel()
+    {
+        Player.Start("Level1");
+        Run("touch GameEnd Roof");
+        Assert.False(Shown("GameFailDialog"));
+        Run("touch GameEnd BusCollider");
+        Assert.True(Shown("GameFailDialog"));
+    }
+
+    [Fact]
+    public void PauseStopsTheTimerAndTheBusResumeRestartsThemRestartReloads()
+    {
+        Player.Start("Level3");
+        Run("click Gameplay ShowGameButtons", "click Controls setRaceValue 1");
+        string time = Text("TimeText");
+        float speed = Bus().speed;
+        Run("click PauseMenu PauseButtonClicked", "frames 20");
+        Assert.True(Shown("PauseDialog"));
+        Assert.Equal(time, Text("TimeText"));
+        Assert.Equal(speed, Bus().speed);
+        Run("click PauseMenu ResumeButtonClicked");
+        Assert.False(Shown("PauseDialog"));
+        Assert.NotEqual(time, Text("TimeText"));
+        Assert.True(Bus().speed > speed);
+        Run("click PauseMenu RestartButtonClicked");
+        Assert.Equal("Level3", Engine.scene);
+        Assert.Equal("", Text("TimeText"));
+    }
+
+    [Fact]
+    public void PauseMenuLeavesForHomeOrMissionAndTheCrossHidesIt()
+    {
+        Player.Start("Level1");
+        Run("click PauseMenu PauseButtonClicked", "click PauseMenu HomeButtonClicked");
+        Assert.Equal("BusSelection", Engine.scene);
+        Assert.Equal(1, Time.timeScale);
+        Player.Start("Level1");
+        Run("click PauseMenu MissionButtonClicked");
+        Assert.Equal("LevelSelection", Engine.scene);
+        Player.Start("Level1");
+        Run("click PauseMenu corssButtonClicked");
+        Assert.False(Shown("PauseMenu"));
+    }
+
+    [Fact]
+    public void DrivingControlsReachTheBus()
+    {
+        Player.Start("Level1");
+        Run("click Controls setRaceValue 1", "frames 50", "click Controls setsteerValue -0.5");
+        Assert.True(Bus().speed > 5);
+        Assert.Equal(-17.5f, Bus().steerAngle);
+        Run("click Controls setRaceValue 0", "click Controls setBrake 1", "frames 50");
+        Assert.Equal(0, Bus().speed);
+        Run("click Controls setBrake 0", "click Controls setRaceValue 1", "frames 50", "click Controls setRaceValue 0", "click Controls isBrake true", "frames 50");
+        Assert.Equal(0, Bus().speed);
+    }
+
+    [Fact]
+    public void SpeedometerShowsKilometresPerHourGearAndRpm()
+    {
+        Player.Start("Level1");
+        Run("click Controls setRaceValue 1", "frames 100", "click Controls setRaceValue 0", "frames 2");
+        Assert.Equal("44", Text("Speed"));
+        Assert.Equal("2", Text("Gear"));
+        Assert.Equal(Mathf.Round(Bus().velocity) + "", Text("RpmText"));
+    }
+
+    [Fact]
+    public void SpeedStaysWithinTheTopSpeedsAndTheGearsFollowIt()
+    {
+        Player.Start("Level1");
+        Run("click Controls setRaceValue 1", "frames 400");
+        Assert.Equal(30, Bus().speed);
+        Assert.Equal(4, Bus().dispGear);
+        Run("click Controls setRaceValue -1", "frames 400");
+        Assert.Equal(-8, Bus().speed);
+        Assert.Equal(1, Bus().dispGear);
     }
 }
