@@ -65,11 +65,6 @@ namespace UnityEngine
             activeSelf = value;
         }
 
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)Add(typeof(T));
-        }
-
         public T GetComponent<T>() where T : Component
         {
             return components.OfType<T>().FirstOrDefault();
