@@ -52,8 +52,8 @@ public class GameplayScript : MonoBehaviour
 
     public void EnableNextCheckPoint()
     {
-        CheckPoints.transform.GetChild(checkPointCount).gameObject.SetActive(true);
-        checkPointCount--;
+        CheckPoints.transform.GetChild(checkPointCount + 1).gameObject.SetActive(true);
+        checkPointCount++;
     }
 
     void DisableAllCheckPoints()
@@ -169,7 +169,7 @@ public class GameplayScript : MonoBehaviour
         int roundOf = (int)time;
         int minuts = roundOf / 60;
         int seconds = roundOf % 60;
-        float fracSecond = time * 1000; 
+        int fracSecond = (int)(time * 1000);
         fracSecond = (fracSecond % 1000);
         TimeText.text = string.Format("{0:00}:{1:00}:{2:000}", minuts, seconds, fracSecond);
         return TimeText.text;

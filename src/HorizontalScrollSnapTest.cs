@@ -313,6 +313,8 @@ public		Text usercash;
         cash -= busPrices[minbuttonNum+1-2];
         PlayerPrefs.SetInt("UserCash", cash);
         usercash.text = " " + cash;
+        BusPriceText.text = "";
+        demoCoin.SetActive(false);
         selectButton.SetActive(true);
         ownedImage.SetActive(true);
     }

@@ -25,7 +25,6 @@ public class LevelSelectionScript : MonoBehaviour {
             GameObject.Find("Loading").GetComponent<Image>().enabled = true;
             PlayerPrefs.SetInt("CurrentLevel", totalLevels);
             Application.LoadLevel("Level" + totalLevels);
-            Application.LoadLevel("Level" + 1);
         }
         else
         {

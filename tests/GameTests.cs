@@ -216,6 +216,9 @@ public class GameTests
         Player.Start("LevelSelection");
         Assert.Equal("Level1", Engine.scene);
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
+        PlayerPrefs.SetInt("totalLevels", 3);
+        Player.Start("LevelSelection");
+        Assert.Equal("Level3", Engine.scene);
     }
 
     [Fact]
@@ -223,13 +226,15 @@ public class GameTests
     {
         Player.Start("Level1");
         Assert.True(Shown("GameTerrain(Clone)") && Shown("CheckPoint1") && !Shown("CheckPoint2") && !Shown("CheckPoint3"));
+        Run("click Gameplay EnableNextCheckPoint", "click Gameplay EnableNextCheckPoint");
+        Assert.True(Shown("CheckPoint2") && Shown("CheckPoint3"));
         Assert.False(Shown("PauseButton"));
         Run("click Gameplay ShowGameButtons", "frames 74");
         Assert.True(Shown("PauseButton") && Shown("DriveButtons"));
-        Assert.Equal("00:01:500", Text("TimeText"));
+        Assert.Equal("00:01:499", Text("TimeText"));
         Run("click Gameplay PauseButtonClicked", "frames 10");
         Assert.True(Shown("PauseDialog"));
-        Assert.Equal("00:01:500", Text("TimeText"));
+        Assert.Equal("00:01:499", Text("TimeText"));
     }
 
     [Fact]
