@@ -28,7 +28,7 @@ public class GameplayScript : MonoBehaviour
     {
         checkPointCount=0;
         PlayerPrefs.SetInt("CheckPointCount",checkPointCount);
-        GameObject gb = Instantiate(Resources.Load("GameTerrain", typeof(GameObject))) as GameObject;
+        Instantiate(Resources.Load("GameTerrain", typeof(GameObject)));
 		CheckPoints = GameObject.Find("LightParent");
         isFinalPointActivated = false;
         DisableAllCheckPoints();
@@ -166,12 +166,12 @@ public class GameplayScript : MonoBehaviour
 
     string ToMinuteSeconds(float time)
     {
-        int roundOf = (int)time;
-        int minuts = roundOf / 60;
-        int seconds = roundOf % 60;
+        int wholeSeconds = (int)time;
+        int minutes = wholeSeconds / 60;
+        int seconds = wholeSeconds % 60;
         int fracSecond = (int)(time * 1000);
         fracSecond = (fracSecond % 1000);
-        TimeText.text = string.Format("{0:00}:{1:00}:{2:000}", minuts, seconds, fracSecond);
+        TimeText.text = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, fracSecond);
         return TimeText.text;
     }
 
