@@ -33,7 +33,6 @@ public class TestBusScriptHandler : MonoBehaviour {
 
 	public void fork1Clicked(){
 		PlayerPrefs.SetInt("SelectedBus",1);
-		int currentLevel = PlayerPrefs.GetInt("CurrentLevel",1);
 		Application.LoadLevel("demo_level");
 	}
 
@@ -41,7 +40,6 @@ public class TestBusScriptHandler : MonoBehaviour {
 		// Bus 2 starts only while the lock overlay is hidden.
 		if(!locked.activeInHierarchy){
 			PlayerPrefs.SetInt ("SelectedBus", 2);
-			int currentLevel = PlayerPrefs.GetInt ("CurrentLevel", 1);
 			Application.LoadLevel ("demo_level");
 		}
 	}
@@ -74,7 +72,7 @@ public class TestBusScriptHandler : MonoBehaviour {
 	/// </summary>
 	public void YesButtonClickedBuyDialog(){
 		BuyDialog.SetActive(false);
-		PlayerPrefs.SetInt("Bus"+2+"Status",1);
+		PlayerPrefs.SetInt("Bus2Status",1);
 		int purse = PlayerPrefs.GetInt("UserCash");
 		purse -= busPrice;
 		PlayerPrefs.SetInt("UserCash",purse);
