@@ -1,10 +1,6 @@
 using UnityEngine;
 
 public class ColliderForGameOver : MonoBehaviour {
-	public ColliderForGameOver() {
-		
-	}
-
 	/// <summary>
 	/// Unity calls this only when one of the two colliders is a trigger.
 	/// </summary>

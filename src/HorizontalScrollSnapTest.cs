@@ -74,7 +74,7 @@ public		Text usercash;
 
         for(int i=0;i<btn.Length;i++)
         {
-            distPosition[i] = center.GetComponent<RectTransform>().position.x - btn[i].GetComponent<RectTransform>().position.x;
+            distPosition[i] = center.position.x - btn[i].GetComponent<RectTransform>().position.x;
             distance[i] = Mathf.Abs(distPosition[i]);
 
             if (distPosition[i] > 1200)
