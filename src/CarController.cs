@@ -13,7 +13,7 @@ public class CarController : MonoBehaviour {
 
     public float speed;
     public int dispGear = 1;
-    public float velocity;
+    public float rpm;
     public float steerAngle;
 
     private float race;
@@ -60,6 +60,6 @@ public class CarController : MonoBehaviour {
             dispGear++;
         }
         float gearLow = dispGear == 1 ? 0 : gearSpeeds[dispGear - 2];
-        velocity = Mathf.Lerp(idleRpm, maxRpm, (Mathf.Abs(speed) - gearLow) / (gearSpeeds[dispGear - 1] - gearLow));
+        rpm = Mathf.Lerp(idleRpm, maxRpm, (Mathf.Abs(speed) - gearLow) / (gearSpeeds[dispGear - 1] - gearLow));
     }
 }

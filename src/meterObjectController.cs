@@ -22,7 +22,7 @@ public class meterObjectController : MonoBehaviour {
 		float speed = Mathf.Round(FindObjectOfType<CarController>().speed*3.6f);
 		Speed.text = speed+"";
 		Gear.text = FindObjectOfType<CarController>().dispGear + "";
-		RpmText.text = Mathf.Round (FindObjectOfType<CarController>().velocity)+"";
+		RpmText.text = Mathf.Round (FindObjectOfType<CarController>().rpm)+"";
 	
 	}
 

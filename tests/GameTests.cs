@@ -338,7 +338,7 @@ public class GameTests
         Run("click Controls setRaceValue 1", "frames 100", "click Controls setRaceValue 0", "frames 2");
         Assert.Equal("44", Text("Speed"));
         Assert.Equal("2", Text("Gear"));
-        Assert.Equal(Mathf.Round(Bus().velocity) + "", Text("RpmText"));
+        Assert.Equal(Mathf.Round(Bus().rpm) + "", Text("RpmText"));
     }
 
     [Fact]
